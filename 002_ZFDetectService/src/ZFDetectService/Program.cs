@@ -1,0 +1,15 @@
+using System.ServiceProcess;
+
+namespace ZFDetectService
+{
+  internal static class Program
+  {
+    /// <summary>
+    /// This runs only under the service control manager, not as a console program.
+    /// </summary>
+    private static void Main() => ServiceBase.Run(new ServiceBase[]
+    {
+      new Service1()
+    });
+  }
+}
