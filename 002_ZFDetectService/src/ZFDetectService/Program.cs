@@ -1,3 +1,5 @@
+using ProcessingFramework;
+using System.IO;
 using System.ServiceProcess;
 
 namespace ZFDetectService
@@ -7,9 +9,13 @@ namespace ZFDetectService
     /// <summary>
     /// This runs only under the service control manager, not as a console program.
     /// </summary>
-    private static void Main() => ServiceBase.Run(new ServiceBase[]
+    private static void Main()
     {
-      new Service1()
-    });
+      ThreadSafeLog.Init(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "ZFDetectService.log"));
+      ServiceBase.Run(new ServiceBase[]
+      {
+        new Service1()
+      });
+    }
   }
 }
