@@ -183,6 +183,7 @@ namespace ZFDetectServiceUI
             // 
             this.mnuViewLog.Name = "mnuViewLog";
             resources.ApplyResources(this.mnuViewLog, "mnuViewLog");
+            this.mnuViewLog.Click += new System.EventHandler(this.mnuViewLog_Click);
             // 
             // aToolStripMenuItem1
             // 
@@ -193,6 +194,7 @@ namespace ZFDetectServiceUI
             // 
             this.mnuExit.Name = "mnuExit";
             resources.ApplyResources(this.mnuExit, "mnuExit");
+            this.mnuExit.Click += new System.EventHandler(this.toolStripButton3_Click);
             // 
             // buttonErrors
             // 

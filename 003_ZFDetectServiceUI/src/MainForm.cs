@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using NETCommon.UI.Utils;
@@ -209,6 +211,21 @@ namespace ZFDetectServiceUI
         private void toolStripButton3_Click(object sender, EventArgs e)
         {
             this.Close();
+        }
+
+        /// <summary>
+        /// Opens the service's log, which it writes in the programs' folder.
+        /// </summary>
+        /// <param name="sender">Event source</param>
+        /// <param name="e">Event params</param>
+        private void mnuViewLog_Click(object sender, EventArgs e)
+        {
+            string log = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "ZFDetectService.log");
+            if (!File.Exists(log))
+                nif.ShowBalloonTip(2000, "ZFDetect Service",
+                    Properties.Resources.logEmpty, ToolTipIcon.Info);
+            else
+                Process.Start(log);
         }
 
         /// <summary>
