@@ -151,12 +151,11 @@ namespace Tests
         public void LogWritesEntriesWithTheirHeaderAndInitializesOnce()
         {
             string log = Path.Combine(root, "test.log");
-            if (string.IsNullOrEmpty(ThreadSafeLog.LogPath))
-                ThreadSafeLog.Init(log);
+            ThreadSafeLog.Init(log);
             ThreadSafeLog.WriteEntry("entry {0}", 42);
 
-            Assert.True(WaitFor(() => File.Exists(ThreadSafeLog.LogPath) && File.ReadAllText(ThreadSafeLog.LogPath).Contains("entry 42")));
-            string text = File.ReadAllText(ThreadSafeLog.LogPath);
+            Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("entry 42")));
+            string text = File.ReadAllText(log);
             Assert.Contains("[" + Environment.MachineName + "][" + Environment.UserName + "]\r\nentry 42", text);
             Assert.Throws<InvalidOperationException>(() => ThreadSafeLog.Init(log));
         }

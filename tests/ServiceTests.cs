@@ -112,7 +112,7 @@ namespace Tests
 
             Detector.Unlock(true);
             detector.InputFolder = Path.Combine(root, "missing");
-            Assert.ThrowsAny<Exception>(() => detector.FolderMonitoring = true);
+            Assert.Throws<ProcessingFramework.ProcessingFrameworkException>(() => detector.FolderMonitoring = true);
             Assert.False(detector.FolderMonitoring);
         }
 
