@@ -97,17 +97,24 @@ namespace ZFDetectServiceUI
                 btnStopService.Enabled = ServiceStatusMon.IsStarted && !ServiceStatusMon.IsStopped;
                 btnSaveSettings.Enabled = wcc.AreChanges();
 
+                bool stopped = btnStartService.Enabled && !btnStopService.Enabled;
+                bool started = !btnStartService.Enabled && btnStopService.Enabled;
+                // The tray icon and its text are replaced only when the state to show differs from
+                // the one the icon already shows: under Mono each new icon raises Idle again.
+                string text = stopped ? Properties.Resources.msgStop
+                    : started ? Properties.Resources.msgStart : "ZFDetect Service";
+                if (nif.Icon != null && nif.Text == text)
+                    return;
+
                 Icon old = nif.Icon;
                 try
                 {
-                    if (btnStartService.Enabled &&
-                        !btnStopService.Enabled)
+                    if (stopped)
                     {
                         nif.Icon = Properties.Resources.stopped;
                         nif.Text = Properties.Resources.msgStop;
                     }
-                    else if (!btnStartService.Enabled &&
-                        btnStopService.Enabled)
+                    else if (started)
                     {
                         nif.Icon = Properties.Resources.started;
                         nif.Text = Properties.Resources.msgStart;
