@@ -231,6 +231,8 @@ namespace ZFDetectServiceUI
             if (!File.Exists(log))
                 nif.ShowBalloonTip(2000, "ZFDetect Service",
                     Properties.Resources.logEmpty, ToolTipIcon.Info);
+            else if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + log + "\"");
             else
                 Process.Start(log);
         }
