@@ -1,22 +1,33 @@
 // Stand-in for NETCommon.App.OneInstance2 of the maker's shared library NETCommon, which cannot be had
 // here: only the members the UI calls.
 using System;
-using System.Threading;
+using System.IO;
 
 namespace NETCommon.App
 {
     /// <summary>
-    /// Tells whether another instance of the same name already runs, through a named mutex that
-    /// the first instance holds until Dispose.
+    /// Tells whether another instance of the same name already runs, through a lock on the first
+    /// byte of a file of that name in the temporary folder, which the first instance holds until
+    /// Dispose.
     /// </summary>
     public class OneInstance2 : IDisposable
     {
-        readonly Mutex mutex;
+        readonly FileStream file;
         readonly bool owned;
 
         public OneInstance2(string name)
         {
-            mutex = new Mutex(true, name, out owned);
+            file = new FileStream(Path.Combine(Path.GetTempPath(), name), FileMode.OpenOrCreate,
+                FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                file.Lock(0, 1);
+                owned = true;
+            }
+            catch (IOException)
+            {
+                owned = false;
+            }
         }
 
         /// <summary>
@@ -30,8 +41,8 @@ namespace NETCommon.App
         public void Dispose()
         {
             if (owned)
-                mutex.ReleaseMutex();
-            mutex.Close();
+                file.Unlock(0, 1);
+            file.Close();
         }
     }
 }
