@@ -112,18 +112,16 @@ namespace ZFDetectServiceUI
                     if (stopped)
                     {
                         nif.Icon = Properties.Resources.stopped;
-                        nif.Text = Properties.Resources.msgStop;
                     }
                     else if (started)
                     {
                         nif.Icon = Properties.Resources.started;
-                        nif.Text = Properties.Resources.msgStart;
                     }
                     else
                     {
                         nif.Icon = Properties.Resources.unknown_status;
-                        nif.Text = "ZFDetect Service";
                     }
+                    nif.Text = text;
                 }
                 finally
                 {
