@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using ProcessingFramework;
 using ProcessingFramework.Services;
@@ -77,6 +78,7 @@ namespace Tests
         [Fact]
         public void WatchingQueuesAFileWrittenAfterStart()
         {
+            string missed = Touch("missed.pdf");
             var monitor = new FolderMonitor { RootFolder = root, MonitorType = FolderMonitorType.FileSystemEvents };
             monitor.Start();
             Assert.Equal("", monitor.GetNextFile());
@@ -85,6 +87,15 @@ namespace Tests
 
             Assert.True(WaitFor(() => monitor.GetFileCount() > 0));
             Assert.Equal(file, monitor.GetNextFile());
+            File.Delete(file);
+
+            // A watcher error, such as an overflow of its buffer, loses events: the files they
+            // missed are queued all the same.
+            var watcher = (FileSystemWatcher)typeof(FolderMonitor).GetField("watcher", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor);
+            typeof(FileSystemWatcher).GetMethod("OnError", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(watcher, new object[] { new ErrorEventArgs(new InternalBufferOverflowException()) });
+            Assert.Equal(missed, monitor.GetNextFile());
+            Assert.Equal(0, monitor.GetFileCount());
         }
 
         [Fact]
@@ -148,15 +159,26 @@ namespace Tests
         }
 
         [Fact]
-        public void LogWritesEntriesWithTheirHeaderAndInitializesOnce()
+        public void LogWritesEntriesWithTheirHeaderClearsABigLogAndInitializesOnce()
         {
             string log = Path.Combine(root, "test.log");
-            ThreadSafeLog.Init(log);
-            ThreadSafeLog.WriteEntry("entry {0}", 42);
+            File.WriteAllText(log, new string('x', 2048));
+            long maxLogSize = ThreadSafeLog.MaxLogSize;
+            ThreadSafeLog.MaxLogSize = 1;
+            try
+            {
+                ThreadSafeLog.WriteEntry("entry {0}", 42);
+                ThreadSafeLog.Init(log);
 
-            Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("entry 42")));
+                Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("entry 42")));
+            }
+            finally
+            {
+                ThreadSafeLog.MaxLogSize = maxLogSize;
+            }
             string text = File.ReadAllText(log);
             Assert.Contains("[" + Environment.MachineName + "][" + Environment.UserName + "]\r\nentry 42", text);
+            Assert.StartsWith("[", text);
             Assert.Throws<InvalidOperationException>(() => ThreadSafeLog.Init(log));
         }
 

@@ -130,7 +130,9 @@ namespace ProcessingFramework
                     throw new ProcessingFrameworkException(Resources.strRootFoolderNotExists);
 
                 // The watcher is created for both monitor types, but events are enabled only for
-                // FileSystemEvents.
+                // FileSystemEvents. The one of an earlier Start is disposed first.
+                if (watcher != null)
+                    watcher.Dispose();
                 watcher = new FileSystemWatcher(this.RootFolder);
                 // Created files are reported through Changed when their size or write time
                 // changes; no Created handler is attached.
@@ -157,12 +159,25 @@ namespace ProcessingFramework
                     catch { }
                 };
 
-                // При ошибке монитора, просто ничего не делать.
+                // A watcher error such as a buffer overflow loses events, so every matching file
+                // in the root is queued; AddToQueue skips those already queued.
                 watcher.Error += (object e, ErrorEventArgs g) =>
-                { }
-                // Watcher errors such as buffer overflow are ignored, so events lost then are
-                // never queued.
-                ;
+                {
+                    try
+                    {
+                        Dictionary<string, string> filter = this.CreateLowerFilter();
+                        foreach (string fName in Directory.GetFiles(this.RootFolder, "*.*",
+                            this.Subfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly))
+                        {
+                            if (filter.Count == 0 ||
+                                filter.ContainsKey(Path.GetExtension(fName).TrimStart(new char[] { '.' }).ToLower()))
+                            {
+                                AddToQueue(fName);
+                            }
+                        }
+                    }
+                    catch { }
+                };
 
                 // Если мы обрабатываем события, то запустим обработку
                 if (this.MonitorType == FolderMonitorType.FileSystemEvents)

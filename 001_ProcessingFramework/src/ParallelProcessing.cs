@@ -194,12 +194,13 @@ namespace ProcessingFramework
 
                 Thread th = new Thread(new ParameterizedThreadStart(this.ProcThread));
                 th.IsBackground = true;
+                // Запомним ссылку на поток
+                // Listed before it starts, so a worker that finishes at once cannot remove itself
+                // before it is added.
+                AddThread(th);
                 // The thread passes its own reference so the worker can remove itself from the
                 // list when done.
                 th.Start(new ProcThreadData { File = file, MonitoredFolder = monitoredFolder, Thread = th });
-
-                // Запомним ссылку на поток
-                AddThread(th);
 
                 return true;
             }

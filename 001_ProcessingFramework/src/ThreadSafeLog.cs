@@ -166,10 +166,13 @@ namespace ProcessingFramework
                         Entry[] e = GetEntries();
                         if (e.Length > 0)
                         {
-                            // Append mode; the file is opened and closed per batch so other
-                            // readers can open it between writes.
-                            using (StreamWriter w = new StreamWriter(LogPath, true))
+                            // Written at its end, not in append mode, which cannot truncate;
+                            // the file is opened and closed per batch so other readers can open
+                            // it between writes.
+                            using (StreamWriter w = new StreamWriter(new FileStream(LogPath, FileMode.OpenOrCreate, FileAccess.Write)))
                             {
+                                w.BaseStream.Seek(0, SeekOrigin.End);
+
                                 // autoclear big log
                                 if (AutoClearLog && w.BaseStream.Length / 1024 > MaxLogSize)
                                 {

@@ -42,7 +42,7 @@ namespace ProcessingFramework.Services
         static extern IntPtr OpenService(IntPtr scmHandle, string serviceName, uint desiredAccess);
 
 
-        [DllImport("advapi32.dll", EntryPoint = "QueryServiceConfig")]
+        [DllImport("advapi32.dll", EntryPoint = "QueryServiceConfig", SetLastError = true)]
         static extern int QueryServiceConfig(IntPtr serviceHandle, IntPtr qsc, uint buffSize, out uint bytesNeeded);
 
 
@@ -218,7 +218,7 @@ namespace ProcessingFramework.Services
                     if (success==0)
                     {
                         // Any other error, or unexpected success with no buffer, yields null.
-                        if (GetLastError() != ERROR_INSUFFICIENT_BUFFER)
+                        if (Marshal.GetLastWin32Error() != ERROR_INSUFFICIENT_BUFFER)
                             return null;
 
                         qscPtr = Marshal.AllocHGlobal((int)bytesNeeded);
@@ -363,7 +363,7 @@ namespace ProcessingFramework.Services
             {
                 // Returns the Win32 error code, or 0 on success; errorMessage is empty only on
                 // success.
-                winErrCode = GetLastError();
+                winErrCode = Marshal.GetLastWin32Error();
                 errorMessage = ProcessingFramework.Properties.Resources.strErrAccountName + " " + winErrCode;
             }
             else
@@ -401,9 +401,10 @@ namespace ProcessingFramework.Services
 
                     LsaClose(lsaHandle);
                 }
-
-                FreeSid(sid);
             }
+
+            // The SID buffer comes from AllocHGlobal, so it is freed the same way, on failure too.
+            Marshal.FreeHGlobal(sid);
 
             return winErrCode;
         }
