@@ -187,18 +187,25 @@ namespace ZFDetectServiceUI
         /// <returns></returns>
         private bool SaveSettings()
         {
-            // Returns true once all six values are written. A registry error propagates as an
-            // exception instead of returning false.
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(
-                @"SOFTWARE\ZFDetectService"))
+            // Returns true once all six values are written. A registry error, e.g. for a user
+            // without admin rights, returns false and the callers cancel.
+            try
             {
-                key.SetValue("input-folder", textBoxInput.Text);
-                key.SetValue("zugferd-folder", textBoxZf.Text);
-                key.SetValue("others-folder", textBoxOther.Text);
-                key.SetValue("errors-folder", textBoxErrors.Text);
-                // Stored as "yes"/"no", the same text OnLoad compares against.
-                key.SetValue("subfolders", checkBoxSubfolders.Checked ? "yes" : "no");
-                key.SetValue("structure", checkBoxStructure.Checked ? "yes" : "no");
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(
+                    @"SOFTWARE\ZFDetectService"))
+                {
+                    key.SetValue("input-folder", textBoxInput.Text);
+                    key.SetValue("zugferd-folder", textBoxZf.Text);
+                    key.SetValue("others-folder", textBoxOther.Text);
+                    key.SetValue("errors-folder", textBoxErrors.Text);
+                    // Stored as "yes"/"no", the same text OnLoad compares against.
+                    key.SetValue("subfolders", checkBoxSubfolders.Checked ? "yes" : "no");
+                    key.SetValue("structure", checkBoxStructure.Checked ? "yes" : "no");
+                }
+            }
+            catch
+            {
+                return false;
             }
 
             // Writing the values counts as saving, so the Save button disables on the next idle
