@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BlockScanKeepsABusyFileQueued()
+        public void BlockScanKeepsABusyFileQueuedAndDropsADeletedOne()
         {
             string file = Touch("busy.pdf");
             var monitor = new FolderMonitor { RootFolder = root };
@@ -73,6 +73,15 @@ namespace Tests
                 Assert.Equal(1, monitor.GetFileCount());
             }
             Assert.Equal(file, monitor.GetNextFile());
+
+            // Queued again by the next scan, then deleted before it is handed out: it leaves the
+            // queue, so the scan after finds the new file.
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                Assert.Equal("", monitor.GetNextFile());
+            File.Delete(file);
+            string next = Touch("next.pdf");
+            Assert.Equal("", monitor.GetNextFile());
+            Assert.Equal(next, monitor.GetNextFile());
         }
 
         [Fact]

@@ -271,8 +271,10 @@ namespace ProcessingFramework
                     // мы не отдадим его и положим в очередь.
                     if (!TryWrite(file))
                     {
-                        // Вернем файл в очередь и перейдем к следующему.
-                        fileQueue.Enqueue(file);
+                        // Вернем файл в очередь и перейдем к следующему. A file deleted
+                        // meanwhile is dropped, so the queue can empty and the next scan run.
+                        if (File.Exists(file))
+                            fileQueue.Enqueue(file);
                         // "" means no file is ready now, not that the queue is empty.
                         return "";
                     }
