@@ -179,7 +179,8 @@ namespace Tests
                 ThreadSafeLog.WriteEntry("entry {0}", 42);
                 ThreadSafeLog.Init(log);
 
-                Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("entry 42")));
+                // Reading while the writer holds the file fails; the next look tries again.
+                Assert.True(WaitFor(() => { try { return File.ReadAllText(log).Contains("entry 42"); } catch (IOException) { return false; } }));
             }
             finally
             {
