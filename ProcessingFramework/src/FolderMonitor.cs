@@ -161,7 +161,7 @@ namespace ProcessingFramework
 
                 // A watcher error such as a buffer overflow loses events, so every matching file
                 // in the root is queued; AddToQueue skips those already queued.
-                watcher.Error += (object e, ErrorEventArgs g) =>
+                watcher.Error += (object sender, ErrorEventArgs e) =>
                 {
                     try
                     {

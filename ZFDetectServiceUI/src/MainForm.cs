@@ -31,10 +31,10 @@ namespace ZFDetectServiceUI
             ServiceStatusMon.Init();
 
             // menu
-            btnStartService.EnabledChanged += (e, f) => mnuStartService.Enabled = btnStartService.Enabled;
-            btnStopService.EnabledChanged += (e, f) => mnuStopService.Enabled = btnStopService.Enabled;
-            mnuStartService.Click += (e, f) => { if (btnStartService.Enabled) btnStartService.PerformClick(); };
-            mnuStopService.Click += (e, f) => { if (btnStopService.Enabled) btnStopService.PerformClick(); };
+            btnStartService.EnabledChanged += (sender, e) => mnuStartService.Enabled = btnStartService.Enabled;
+            btnStopService.EnabledChanged += (sender, e) => mnuStopService.Enabled = btnStopService.Enabled;
+            mnuStartService.Click += (sender, e) => { if (btnStartService.Enabled) btnStartService.PerformClick(); };
+            mnuStopService.Click += (sender, e) => { if (btnStopService.Enabled) btnStopService.PerformClick(); };
 
             // watch state
             Application.Idle += Application_Idle;
