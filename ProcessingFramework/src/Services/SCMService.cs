@@ -89,7 +89,7 @@ namespace ProcessingFramework.Services
         {
             // True when this call opens the manager, so the finally closes only a handle opened
             // here.
-            bool ret = !IsSCManagerOpen;
+            bool openedHere = !IsSCManagerOpen;
 
             try
             {
@@ -113,7 +113,7 @@ namespace ProcessingFramework.Services
             }
             finally
             {
-                if (ret)
+                if (openedHere)
                     CloseSCManager();
             }
         }
@@ -135,7 +135,7 @@ namespace ProcessingFramework.Services
 
         public bool ChangeServiceAccount(string serviceName, string account, string password)
         {
-            bool ret = !IsSCManagerOpen;
+            bool openedHere = !IsSCManagerOpen;
             try
             {
                 if (!this.OpenSCManager())
@@ -185,7 +185,7 @@ namespace ProcessingFramework.Services
             }
             finally
             {
-                if (ret)
+                if (openedHere)
                     CloseSCManager();
             }
 
@@ -193,7 +193,7 @@ namespace ProcessingFramework.Services
 
         public string GetServiceAccount(string serviceName)
         {
-            bool ret = !IsSCManagerOpen;
+            bool openedHere = !IsSCManagerOpen;
 
             try
             {
@@ -252,7 +252,7 @@ namespace ProcessingFramework.Services
             }
             finally
             {
-                if (ret)
+                if (openedHere)
                     CloseSCManager();
             }
         }
@@ -372,11 +372,11 @@ namespace ProcessingFramework.Services
                 int retVal;
 
                 IntPtr lsaHandle = IntPtr.Zero;
-                LSA_UNICODE_STRING l = new LSA_UNICODE_STRING();
+                LSA_UNICODE_STRING systemName = new LSA_UNICODE_STRING();
                 LSA_OBJECT_ATTRIBUTES lsaAttr = new LSA_OBJECT_ATTRIBUTES();
                 // An empty system name opens the policy of the local machine; LSA calls return
                 // NTSTATUS values, converted here to Win32 codes.
-                retVal = LsaOpenPolicy(ref l, ref lsaAttr, POLICY_ALL_ACCESS, out lsaHandle);
+                retVal = LsaOpenPolicy(ref systemName, ref lsaAttr, POLICY_ALL_ACCESS, out lsaHandle);
                 winErrCode = LsaNtStatusToWinError(retVal);
                 if (winErrCode != 0)
                 {
