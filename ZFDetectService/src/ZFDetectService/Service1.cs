@@ -11,7 +11,7 @@ namespace ZFDetectService
   public class Service1 : ServiceBase
   {
     private Detector detector = new Detector();
-    private IContainer components = (IContainer) null;
+    private IContainer components = null;
 
     public Service1() => this.InitializeComponent();
 
@@ -50,14 +50,14 @@ namespace ZFDetectService
         // string.
         using (RegistryKey subKey = Registry.LocalMachine.CreateSubKey("SOFTWARE\\ZFDetectService"))
         {
-          this.detector.InputFolder = subKey.GetValue("input-folder", (object) "").ToString();
-          this.detector.OutputFolderZf = subKey.GetValue("zugferd-folder", (object) "").ToString();
-          this.detector.OutputFolderOthers = subKey.GetValue("others-folder", (object) "").ToString();
-          this.detector.ErrorFolder = subKey.GetValue("errors-folder", (object) "").ToString();
+          this.detector.InputFolder = subKey.GetValue("input-folder", "").ToString();
+          this.detector.OutputFolderZf = subKey.GetValue("zugferd-folder", "").ToString();
+          this.detector.OutputFolderOthers = subKey.GetValue("others-folder", "").ToString();
+          this.detector.ErrorFolder = subKey.GetValue("errors-folder", "").ToString();
           // Only the exact, case-sensitive text "yes" turns this on; any other value or a missing
           // value means off.
-          this.detector.Subfolders = !(subKey.GetValue("subfolders", (object) "").ToString() != "yes");
-          this.detector.KeepSubfoldersStructure = !(subKey.GetValue("structure", (object) "").ToString() != "yes");
+          this.detector.Subfolders = subKey.GetValue("subfolders", "").ToString() == "yes";
+          this.detector.KeepSubfoldersStructure = subKey.GetValue("structure", "").ToString() == "yes";
         }
         this.detector.FolderMonitoring = true;
       }
