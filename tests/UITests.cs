@@ -50,7 +50,7 @@ namespace Tests
                     form.Controls["textBoxZf"].Text = "/invoices";
                     ((CheckBox)form.Controls["checkBoxSubfolders"]).Checked = false;
                     ((CheckBox)form.Controls["checkBoxStructure"]).Checked = true;
-                    ((ToolStrip)form.Controls["mailToolStrip"]).Items["btnSaveSettings"].PerformClick();
+                    ((ToolStrip)form.Controls["mainToolStrip"]).Items["btnSaveSettings"].PerformClick();
                 }
 
                 Assert.Equal(new[] { "/in", "/invoices", "/others", "/errors", "no", "yes" }, Read());

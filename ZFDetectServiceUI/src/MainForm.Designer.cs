@@ -30,14 +30,14 @@ namespace ZFDetectServiceUI
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.mailToolStrip = new System.Windows.Forms.ToolStrip();
+            this.mainToolStrip = new System.Windows.Forms.ToolStrip();
             this.btnStartService = new System.Windows.Forms.ToolStripButton();
             this.btnStopService = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.btnSaveSettings = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.btnInfo = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
+            this.btnServiceAccount = new System.Windows.Forms.ToolStripButton();
             this.fileFolderBrowserExtension1 = new NETCommon.FileFolderBrowserExtension();
             this.fileFolderBrowserExtension2 = new NETCommon.FileFolderBrowserExtension();
             this.fileFolderBrowserExtension3 = new NETCommon.FileFolderBrowserExtension();
@@ -45,9 +45,9 @@ namespace ZFDetectServiceUI
             this.ctxTray = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mnuStartService = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuStopService = new System.Windows.Forms.ToolStripMenuItem();
-            this.aToolStripMenuItem = new System.Windows.Forms.ToolStripSeparator();
+            this.mnuSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.mnuViewLog = new System.Windows.Forms.ToolStripMenuItem();
-            this.aToolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
+            this.mnuSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
             this.buttonErrors = new System.Windows.Forms.Button();
             this.textBoxErrors = new System.Windows.Forms.TextBox();
@@ -63,24 +63,24 @@ namespace ZFDetectServiceUI
             this.buttonInput = new System.Windows.Forms.Button();
             this.textBoxInput = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.mailToolStrip.SuspendLayout();
+            this.mainToolStrip.SuspendLayout();
             this.ctxTray.SuspendLayout();
             this.SuspendLayout();
             // 
-            // mailToolStrip
+            // mainToolStrip
             // 
-            resources.ApplyResources(this.mailToolStrip, "mailToolStrip");
-            this.mailToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.mailToolStrip.ImageScalingSize = new System.Drawing.Size(24, 24);
-            this.mailToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            resources.ApplyResources(this.mainToolStrip, "mainToolStrip");
+            this.mainToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.mainToolStrip.ImageScalingSize = new System.Drawing.Size(24, 24);
+            this.mainToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.btnStartService,
             this.btnStopService,
             this.toolStripSeparator1,
             this.btnSaveSettings,
             this.toolStripSeparator2,
             this.btnInfo,
-            this.toolStripButton1});
-            this.mailToolStrip.Name = "mailToolStrip";
+            this.btnServiceAccount});
+            this.mainToolStrip.Name = "mainToolStrip";
             // 
             // btnStartService
             // 
@@ -119,11 +119,11 @@ namespace ZFDetectServiceUI
             this.btnInfo.Name = "btnInfo";
             this.btnInfo.Click += new System.EventHandler(this.btnInfo_Click);
             // 
-            // toolStripButton1
+            // btnServiceAccount
             // 
-            resources.ApplyResources(this.toolStripButton1, "toolStripButton1");
-            this.toolStripButton1.Name = "toolStripButton1";
-            this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
+            resources.ApplyResources(this.btnServiceAccount, "btnServiceAccount");
+            this.btnServiceAccount.Name = "btnServiceAccount";
+            this.btnServiceAccount.Click += new System.EventHandler(this.btnServiceAccount_Click);
             // 
             // fileFolderBrowserExtension1
             // 
@@ -157,9 +157,9 @@ namespace ZFDetectServiceUI
             this.ctxTray.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuStartService,
             this.mnuStopService,
-            this.aToolStripMenuItem,
+            this.mnuSeparator1,
             this.mnuViewLog,
-            this.aToolStripMenuItem1,
+            this.mnuSeparator2,
             this.mnuExit});
             this.ctxTray.Name = "ctxTray";
             resources.ApplyResources(this.ctxTray, "ctxTray");
@@ -174,10 +174,10 @@ namespace ZFDetectServiceUI
             this.mnuStopService.Name = "mnuStopService";
             resources.ApplyResources(this.mnuStopService, "mnuStopService");
             // 
-            // aToolStripMenuItem
+            // mnuSeparator1
             // 
-            this.aToolStripMenuItem.Name = "aToolStripMenuItem";
-            resources.ApplyResources(this.aToolStripMenuItem, "aToolStripMenuItem");
+            this.mnuSeparator1.Name = "mnuSeparator1";
+            resources.ApplyResources(this.mnuSeparator1, "mnuSeparator1");
             // 
             // mnuViewLog
             // 
@@ -185,16 +185,16 @@ namespace ZFDetectServiceUI
             resources.ApplyResources(this.mnuViewLog, "mnuViewLog");
             this.mnuViewLog.Click += new System.EventHandler(this.mnuViewLog_Click);
             // 
-            // aToolStripMenuItem1
+            // mnuSeparator2
             // 
-            this.aToolStripMenuItem1.Name = "aToolStripMenuItem1";
-            resources.ApplyResources(this.aToolStripMenuItem1, "aToolStripMenuItem1");
+            this.mnuSeparator2.Name = "mnuSeparator2";
+            resources.ApplyResources(this.mnuSeparator2, "mnuSeparator2");
             // 
             // mnuExit
             // 
             this.mnuExit.Name = "mnuExit";
             resources.ApplyResources(this.mnuExit, "mnuExit");
-            this.mnuExit.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
             // 
             // buttonErrors
             // 
@@ -295,12 +295,12 @@ namespace ZFDetectServiceUI
             this.Controls.Add(this.buttonInput);
             this.Controls.Add(this.textBoxInput);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.mailToolStrip);
+            this.Controls.Add(this.mainToolStrip);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.Name = "MainForm";
-            this.mailToolStrip.ResumeLayout(false);
-            this.mailToolStrip.PerformLayout();
+            this.mainToolStrip.ResumeLayout(false);
+            this.mainToolStrip.PerformLayout();
             this.ctxTray.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -309,7 +309,7 @@ namespace ZFDetectServiceUI
 
         #endregion
 
-        private System.Windows.Forms.ToolStrip mailToolStrip;
+        private System.Windows.Forms.ToolStrip mainToolStrip;
         private System.Windows.Forms.ToolStripButton btnStartService;
         private System.Windows.Forms.ToolStripButton btnStopService;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
@@ -325,9 +325,9 @@ namespace ZFDetectServiceUI
         private System.Windows.Forms.ToolStripMenuItem mnuStopService;
         private System.Windows.Forms.ToolStripMenuItem mnuViewLog;
         private System.Windows.Forms.ToolStripMenuItem mnuExit;
-        private System.Windows.Forms.ToolStripSeparator aToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator aToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripButton toolStripButton1;
+        private System.Windows.Forms.ToolStripSeparator mnuSeparator1;
+        private System.Windows.Forms.ToolStripSeparator mnuSeparator2;
+        private System.Windows.Forms.ToolStripButton btnServiceAccount;
         private WatchControlChange wcc = new WatchControlChange();
         private System.Windows.Forms.Button buttonErrors;
         private System.Windows.Forms.TextBox textBoxErrors;

@@ -220,7 +220,7 @@ namespace ZFDetectServiceUI
         /// </summary>
         /// <param name="sender">Event source</param>
         /// <param name="e">Event params</param>
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void mnuExit_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -331,7 +331,7 @@ namespace ZFDetectServiceUI
             nif.Dispose();
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void btnServiceAccount_Click(object sender, EventArgs e)
         {
             SCM.ConfigureServiceAccount(ServiceStatusMon.SvcName);
         }
