@@ -178,8 +178,9 @@ namespace ProcessingFramework
         /// <summary>
         /// Starts the file processing
         /// </summary>
-        /// <param name="fileName"></param>
-        bool ConvertAsync(FolderMonitor monitoredFolder, string file)
+        /// <param name="monitoredFolder"></param>
+        /// <param name="file"></param>
+        bool ProcessAsync(FolderMonitor monitoredFolder, string file)
         {
             try
             {
@@ -249,7 +250,7 @@ namespace ProcessingFramework
 
                 try
                 {
-                    // Balances the WaitOne in ConvertAsync; skipping it would shrink the pool by
+                    // Balances the WaitOne in ProcessAsync; skipping it would shrink the pool by
                     // one for good.
                     sema.Release();
                 }
@@ -307,7 +308,7 @@ namespace ProcessingFramework
 
                         // Retries until a slot is free; on cancellation the file was already
                         // dequeued and is dropped.
-                        while (!ConvertAsync(MonitoredFolders[i], file))
+                        while (!ProcessAsync(MonitoredFolders[i], file))
                         {
                             if (CancellationPending)
                                 break;
