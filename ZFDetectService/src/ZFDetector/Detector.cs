@@ -78,7 +78,7 @@ namespace ZFDetector
         {
           ParallelProcessing parallelProcessing = this.processing;
           this.processing = null;
-          this.stopThread = new Thread((ThreadStart) (() => parallelProcessing.Stop(10)));
+          this.stopThread = new Thread(() => parallelProcessing.Stop(10));
           this.stopThread.Start();
         }
       }
