@@ -6,9 +6,9 @@ using System.IO;
 namespace NETCommon.App
 {
     /// <summary>
-    /// Tells whether another instance of the same name already runs, through a lock on the first
-    /// byte of a file of that name in the temporary folder, which the first instance holds until
-    /// Dispose.
+    /// Tells whether another instance of the same name already runs for the same user, through a lock
+    /// on the first byte of a file of that name and the user's in the temporary folder, which the
+    /// first instance holds until Dispose.
     /// </summary>
     public class OneInstance2 : IDisposable
     {
@@ -17,8 +17,8 @@ namespace NETCommon.App
 
         public OneInstance2(string name)
         {
-            file = new FileStream(Path.Combine(Path.GetTempPath(), name), FileMode.OpenOrCreate,
-                FileAccess.ReadWrite, FileShare.ReadWrite);
+            file = new FileStream(Path.Combine(Path.GetTempPath(), name + "_" + Environment.UserName),
+                FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
             try
             {
                 file.Lock(0, 1);
